@@ -285,7 +285,7 @@ public class Field : MonoBehaviour
                 PlayerPrefs.SetInt("IdSeedField" + idField + "" + idSeri, idSeed);
                 ManagerCoin.ins.MinusCoin(price);
                 ManagerTool.ins.collidered = true;
-                ManagerAudio.ins.PlayAudio(Audio.Crop);
+                ManagerAudio.ins.PlayAudio(Audio.Plant);
                 Vector3 target = this.transform.position;
                 Sprite crop = ManagerData.ins.seeds.Data[idSeed].inforSeeds.iconStore;
                 ManagerTool.ins.RegisterEatOne(1, crop, target);

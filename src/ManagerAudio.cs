@@ -12,7 +12,13 @@ public enum Audio {
     KickAqua = 8,
     Oke = 9,
     OnLvUp = 10,
-    SkipY = 11
+    SkipY = 11,
+    StartGame = 12,
+    Select = 13,
+    Tap = 14,
+    Fail = 15,
+    Seccess = 16,
+    Magic = 17
 }
 
 /// <summary>

@@ -149,7 +149,7 @@ public class ManagerEXP : MonoBehaviour
         // RegisterUnlockItem and fill the panel.
         ManagerShop.ins.CheckUnLock(level);
         ManagerWild.ins.CheckUnlock(level);
-        ManagerAudio.ins.PlayAudio(Audio.LevelUp);
+        ManagerAudio.ins.PlayAudio(Audio.OnLvUp);
         if (numberItemUnlock == 0)
         {
             Decription.SetActive(true);

@@ -137,6 +137,8 @@ public class ManagerShop : MonoBehaviour
         ButtonAgreeText.text = Application.systemLanguage == SystemLanguage.Vietnamese ? "ĐỒNG Ý" : "AGREE";
         ButtonDeagreeText.text = Application.systemLanguage == SystemLanguage.Vietnamese ? "TRỞ VỀ" : "BACK";
         InitData();
+        inforBuy.coin = CoinItem(inforBuy.idKind, inforBuy.idIdentification);
+        inforBuy.timeBuild = TimeBuildProduct(inforBuy.idKind, inforBuy.idIdentification);
     }
 
 

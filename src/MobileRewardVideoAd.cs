@@ -22,7 +22,7 @@ public class MobileRewardVideoAd : MonoBehaviour
         }
         get
         {
-            if (!PlayerPrefs.HasKey("totalWatchDay")) PlayerPrefs.SetInt("totalWatchDat", 0);
+            if (!PlayerPrefs.HasKey("totalWatchDay")) PlayerPrefs.SetInt("totalWatchDay", 0);
             return PlayerPrefs.GetInt("totalWatchDay");
         }
 
