@@ -11,7 +11,8 @@ namespace Play
     /// Prints what changed on screen: one line per shown object that appeared (+), changed (~) or
     /// went away (-). An object is shown while it is active and has a text, an image, a sprite or
     /// an animation. A fill shows once it is below 1 and stays shown; positions show for world
-    /// objects (sprites and animations).
+    /// objects (sprites and animations), with their scale when it is not 1. The camera shows where
+    /// it looks and its size.
     /// </summary>
     public static class Screen
     {
@@ -84,7 +85,8 @@ namespace Play
                 Image image = go.GetComponent<Image>();
                 SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
                 SkeletonAnimation skeleton = go.GetComponent<SkeletonAnimation>();
-                if (text == null && image == null && renderer == null && skeleton == null)
+                Camera camera = go.GetComponent<Camera>();
+                if (text == null && image == null && renderer == null && skeleton == null && camera == null)
                 {
                     continue;
                 }
@@ -113,6 +115,15 @@ namespace Play
                 {
                     Vector3 position = go.transform.position;
                     description += " at=(" + Number(position.x) + "," + Number(position.y) + ")";
+                    if (go.transform.lossyScale.x != 1)
+                    {
+                        description += " scale=" + Number(go.transform.lossyScale.x);
+                    }
+                }
+                if (camera != null)
+                {
+                    Vector3 view = go.transform.position;
+                    description += " view=(" + Number(view.x) + "," + Number(view.y) + ") size=" + Number(camera.orthographicSize);
                 }
                 now[go] = new string[] { Path(go.transform), description };
             }

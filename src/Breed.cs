@@ -150,6 +150,7 @@ public class Breed : MonoBehaviour
     }
     void OnMouseUp()
     {
+        bool tap = isRunIE;
         if (isRunIE)
         {
             isRunIE = false;
@@ -159,7 +160,8 @@ public class Breed : MonoBehaviour
         if (!dragging)
         {
             ColorS(1f, 1f, 1f, 1f);
-            if (Vector3.Distance(camfirstPos, Camera.main.ScreenToWorldPoint(Input.mousePosition)) < 0.2f)
+            // A pan cancels the hold, and is no tap even though the ground follows the pointer.
+            if (tap && Vector3.Distance(camfirstPos, Camera.main.ScreenToWorldPoint(Input.mousePosition)) < 0.2f)
             {
                 ManagerAudio.ins.PlayAudio(Audio.Click);
                 ManagerTool.ins.DisableTool();
@@ -272,6 +274,7 @@ public class Breed : MonoBehaviour
                                     string notficationNotEnoughCoin =
                                         Application.systemLanguage == SystemLanguage.Vietnamese ? "Bạn không đủ coin!" : "You don't enough coin!";
                                     Notification.ins.Below(notficationNotEnoughCoin);
+                                    Animal[numberAnimal].SetActive(false);
                                 }
                                 else if (ManagerCoin.ins.CheckCoin(priceAnimal))
                                 {

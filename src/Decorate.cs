@@ -111,6 +111,7 @@ public class Decorate : MonoBehaviour
     }
     void OnMouseUp()
     {
+        bool tap = isIEDrag;
         if (isIEDrag)
         {
             isIEDrag = false;
@@ -120,7 +121,8 @@ public class Decorate : MonoBehaviour
         if (!dragging)
         {
             ColorS(1, 1, 1, 1);
-            if (Vector3.Distance(camfirstPos, Camera.main.ScreenToWorldPoint(Input.mousePosition)) <= 0.2f)
+            // A pan cancels the hold, and is no tap even though the ground follows the pointer.
+            if (tap && Vector3.Distance(camfirstPos, Camera.main.ScreenToWorldPoint(Input.mousePosition)) <= 0.2f)
             {
                 ManagerAudio.ins.PlayAudio(Audio.Click);
                 switch (ManagerShop.ins.status)

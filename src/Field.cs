@@ -170,6 +170,7 @@ public class Field : MonoBehaviour
     }
     void OnMouseUp()
     {
+        bool tap = isRunIE;
         if (isRunIE)
         {
             isRunIE = false;
@@ -180,9 +181,9 @@ public class Field : MonoBehaviour
         if (!dragging)
         {
             ColorS(1.0f, 1.0f, 1.0f, 1);
-            // A release within 0.2 units of the press counts as a tap; anything further does
-            // nothing.
-            if (Vector3.Distance(camfirstPos, Camera.main.ScreenToWorldPoint(Input.mousePosition)) < 0.2f)
+            // A release within 0.2 units of the press counts as a tap, unless a pan cancelled the
+            // hold: the camera brings the ground back under the pointer.
+            if (tap && Vector3.Distance(camfirstPos, Camera.main.ScreenToWorldPoint(Input.mousePosition)) < 0.2f)
             {
                 string nameSeed = Application.systemLanguage == SystemLanguage.Vietnamese ? ManagerData.ins.seeds.Data[idSeed].inforSeeds.nameVNS : ManagerData.ins.seeds.Data[idSeed].inforSeeds.nameENG;
                 Vector2 Target1 = new Vector2(this.transform.position.x, this.transform.position.y - 0.2f);
@@ -408,15 +409,15 @@ public class Field : MonoBehaviour
                 {
                     // Offline catch-up uses ranges rather than the exact ticks in countTime, since
                     // the thresholds may have been skipped.
-                    if (timeLive >= totalTime * 3 / 4)
+                    if (timeLive > totalTime * 3 / 4)
                     {
                         sprCrop.sprite = ManagerData.ins.seeds.Data[idSeed].inforSeeds.crop1;
                     }
-                    else if (timeLive >= totalTime / 4 && timeLive < totalTime * 3 / 4)
+                    else if (timeLive > totalTime / 4 && timeLive <= totalTime * 3 / 4)
                     {
                         sprCrop.sprite = ManagerData.ins.seeds.Data[idSeed].inforSeeds.crop2;
                     }
-                    else if (timeLive < totalTime / 4)
+                    else if (timeLive <= totalTime / 4)
                     {
                         sprCrop.sprite = ManagerData.ins.seeds.Data[idSeed].inforSeeds.crop3;
                     }

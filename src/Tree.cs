@@ -156,6 +156,7 @@ public class Tree : MonoBehaviour
     }
     void OnMouseUp()
     {
+        bool tap = isIEDrag;
         if (isIEDrag == true)
         {
             isIEDrag = false;
@@ -167,9 +168,9 @@ public class Tree : MonoBehaviour
         {
             ManagerAudio.ins.PlayAudio(Audio.Click);
             ColorS(1, 1, 1, 1);
-            // Same 0.2-unit threshold as the drag check: anything farther is treated as a pan, not
-            // a tap.
-            if (Vector3.Distance(camfirstPos, Camera.main.ScreenToWorldPoint(Input.mousePosition)) <= 0.2f)
+            // Same 0.2-unit threshold as the drag check: anything farther, or a pan that cancelled
+            // the hold, is not a tap.
+            if (tap && Vector3.Distance(camfirstPos, Camera.main.ScreenToWorldPoint(Input.mousePosition)) <= 0.2f)
             {
                 // Shop mode: 0 means normal tap actions, 1 returns to the guide, 2 removes the
                 // tree.
@@ -424,11 +425,11 @@ public class Tree : MonoBehaviour
                 timeLive = timeLive - spend;
                 if (timeLive > 0)
                 {
-                    if (timeLive >= (totalTime / 2))
+                    if (timeLive > (totalTime / 2))
                     {
                         sprTree[0].SprRenderer[0].sprite = ManagerData.ins.trees.Data[idTree].inforTrees.crop5;
                     }
-                    else if (timeLive < (totalTime / 2))
+                    else if (timeLive <= (totalTime / 2))
                     {
                         sprTree[0].SprRenderer[0].sprite = ManagerData.ins.trees.Data[idTree].inforTrees.crop6;
 

@@ -62,6 +62,23 @@ namespace Tests
         }
 
         /// <summary>
+        /// From Loading through Home's Play button into the Game scene, its Starts run.
+        /// </summary>
+        protected static void ToGame()
+        {
+            ToHome();
+            Live<Home>().ButtonPlay();
+            Engine.Frame();
+            Engine.Frame();
+        }
+
+        protected static void Tap(float x, float y)
+        {
+            Engine.Press(new Vector2(x, y));
+            Engine.Release();
+        }
+
+        /// <summary>
         /// Closes the game and opens it again: every object goes, PlayerPrefs stay, and the run
         /// (with a fresh log) goes from Loading to Home.
         /// </summary>
