@@ -625,18 +625,6 @@ namespace Tests
             }
         }
 
-        // Buys a shop item of tab `kind`, places it on a tile and leaves placement mode.
-        static void Place(int kind, int item, float x, float y)
-        {
-            ManagerShop shop = Live<ManagerShop>();
-            shop.ButtonOpenShop();
-            shop.ButtonKind(kind);
-            shop.ButtonBuy(item);
-            Tap(x, y);
-            Tap(x, y);
-            shop.ButtonDelete();
-        }
-
         static void Drag(params Vector2[] path)
         {
             Engine.Press(path[0]);

@@ -66,7 +66,7 @@ namespace Tests
         public void J14_TreeGrowsInThirdsPaysThreeTimesWhenRipeAndRegrowsInHalves()
         {
             ToGame();
-            Place(3, 0, 2, 1);
+            PlaceBuilt(3, 0, 2, 1);
             Assert.Equal("160", Coins());
             SpriteRenderer tree = Renderer("Apple tree(Clone)", 2, 1);
             Assert.Equal("Apple tree crop1", tree.sprite.name);
@@ -98,7 +98,7 @@ namespace Tests
         public void J15_PenSellsAnimalsTillFullFoodFeedsOneThatGetsReadyAndTheHarvestToolPays()
         {
             ToGame();
-            Place(1, 0, 0, 0);
+            PlaceBuilt(1, 0, 0, 0);
             BuyFood(2);
             Assert.Equal("136", Coins());
             Tap(0, 0);
@@ -166,14 +166,14 @@ namespace Tests
         public void J22_FarmComesBackAfterARestartWithItsCountdownsShortenedByTheClosedTime()
         {
             ToGame();
-            Place(1, 0, 0, 0);
+            PlaceBuilt(1, 0, 0, 0);
             BuyFood(3);
             Tap(0, 0);
             Drag(1, 1, 0, 0);
             Drag(1, 1, 0, 0);
             Drag(-2.3f, 1, -0.4f, 0.45f);
             Drag(-2.3f, 1, 0.4f, 0.45f);
-            Place(3, 0, 3, 2);
+            PlaceBuilt(3, 0, 3, 2);
             BuildField(3, 0);
             Tap(3, 0);
             Drag(1.8f, 1, 3, 0);
@@ -248,7 +248,7 @@ namespace Tests
         public void CatchUp_RestoresTheStageForTheTimeLeftAndRipensWhatTheClosedTimeFinished()
         {
             ToGame();
-            Place(3, 0, 2, 1);
+            PlaceBuilt(3, 0, 2, 1);
             BuildField(0, 0);
             Tap(0, 0);
             Drag(-1.2f, 1, 0, 0);
@@ -278,7 +278,7 @@ namespace Tests
         {
             PlayerPrefs.SetInt("Coin", 96);
             ToGame();
-            Place(1, 0, 0, 0);
+            PlaceBuilt(1, 0, 0, 0);
             Tap(0, 0);
             Drag(1, 1, 0, 0);
             BuildField(3, 0);
@@ -370,19 +370,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// Buys shop item `item` of tab `kind`, places it on the tile, waits for the build and
-        /// leaves placement mode.
+        /// Places shop item `item` of tab `kind` on the tile and waits for the build.
         /// </summary>
-        static void Place(int kind, int item, float x, float y)
+        static void PlaceBuilt(int kind, int item, float x, float y)
         {
-            ManagerShop shop = Live<ManagerShop>();
-            shop.ButtonOpenShop();
-            shop.ButtonKind(kind);
-            shop.ButtonBuy(item);
-            Tap(x, y);
-            Tap(x, y);
+            Place(kind, item, x, y);
             Built();
-            shop.ButtonDelete();
         }
 
         static void Built()

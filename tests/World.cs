@@ -72,6 +72,20 @@ namespace Tests
             Engine.Frame();
         }
 
+        /// <summary>
+        /// Buys shop item `item` of tab `kind`, places it on a tile and leaves placement mode.
+        /// </summary>
+        protected static void Place(int kind, int item, float x, float y)
+        {
+            ManagerShop shop = Live<ManagerShop>();
+            shop.ButtonOpenShop();
+            shop.ButtonKind(kind);
+            shop.ButtonBuy(item);
+            Tap(x, y);
+            Tap(x, y);
+            shop.ButtonDelete();
+        }
+
         protected static void Tap(float x, float y)
         {
             Engine.Press(new Vector2(x, y));
