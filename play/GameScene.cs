@@ -264,18 +264,6 @@ namespace Play
             return go;
         }
 
-        static SpriteRenderer Sr(GameObject go, Sprite sprite)
-        {
-            SpriteRenderer sr = go.AddComponent<SpriteRenderer>();
-            sr.sprite = sprite;
-            return sr;
-        }
-
-        static void Kinematic(GameObject go)
-        {
-            go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        }
-
         static OrderPro Order(GameObject parent, SpriteRenderer sr, int order)
         {
             OrderPro orderPro = new OrderPro();

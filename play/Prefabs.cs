@@ -251,17 +251,7 @@ namespace Play
 
         static SpriteRenderer Sr(GameObject go, string sprite)
         {
-            SpriteRenderer sr = go.AddComponent<SpriteRenderer>();
-            if (sprite != null)
-            {
-                sr.sprite = Spr(sprite);
-            }
-            return sr;
-        }
-
-        static void Kinematic(GameObject go)
-        {
-            go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+            return Play.Build.Sr(go, sprite == null ? null : Spr(sprite));
         }
 
         /// <summary>
