@@ -20,6 +20,10 @@ namespace Play
                 prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".farm_prefs.json");
             }
             PlayerPrefs.UseFile(prefs);
+            string ads = Environment.GetEnvironmentVariable("FARM_ADS");
+            Engine.Online = ads != "offline";
+            Engine.AdsFill = ads != "unfilled";
+            Engine.AdsReward = ads != "skipped";
             Scenes.Start();
             Screen.Show();
             string line;
@@ -73,6 +77,9 @@ namespace Play
                 case "click 1":
                 case "click 2":
                     Click(word);
+                    break;
+                case "scroll 1":
+                    Engine.Scroll(int.Parse(word[1], CultureInfo.InvariantCulture));
                     break;
                 case "key 1":
                     Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), word[1], true));

@@ -1,14 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Pans the view while the pointer is held and moved, so the ground follows it. Item and tool
-/// drags, dialogs and the shop lock it.
+/// Pans the view once the held pointer has gone more than 0.2 units from the press, so the ground
+/// follows it, and zooms with the mouse wheel between sizes 3.84 and 7.68. Item and tool drags,
+/// dialogs and the shop lock it.
 /// </summary>
 public class MainCamera : MonoBehaviour
 {
     public static MainCamera instance = null;
     private bool isLock;
     private Vector3 origin;
+    private bool isPan;
     private Camera cam;
 
     private void Awake()
@@ -30,10 +32,18 @@ public class MainCamera : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             origin = cam.ScreenToWorldPoint(Input.mousePosition);
+            isPan = false;
         }
         else if (Input.GetMouseButton(0) && !isLock)
         {
-            transform.position += origin - cam.ScreenToWorldPoint(Input.mousePosition);
+            // The game's tap tests measure the pointer's travel over the ground, so the ground stays
+            // still until the press is clearly a drag.
+            isPan = isPan || Vector3.Distance(origin, cam.ScreenToWorldPoint(Input.mousePosition)) > 0.2f;
+            if (isPan) transform.position += origin - cam.ScreenToWorldPoint(Input.mousePosition);
+        }
+        if (Input.GetAxis("Mouse ScrollWheel") != 0 && !isLock)
+        {
+            cam.orthographicSize = Mathf.Clamp(cam.orthographicSize - Input.GetAxis("Mouse ScrollWheel") * 9.6f, 3.84f, 7.68f);
         }
     }
 }

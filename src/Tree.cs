@@ -137,7 +137,7 @@ public class Tree : MonoBehaviour
             // The tree snaps to the position of the object under the pointer, but only when that
             // object is tagged "Maps".
             RaycastHit2D hits = Physics2D.Raycast(newPos, Vector2.zero);
-            if (hits.transform.tag == "Maps")
+            if (hits.transform != null && hits.transform.tag == "Maps")
             {
                 Vector2 newPoss = (Vector2)hits.transform.position;
                 transform.position = newPoss;

@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api; not Google's code): a load succeeds at
-// once while Engine.Online; Show logs "ad: ..." and a rewarded video fires started, rewarded, closed.
+// once while Engine.Online and Engine.AdsFill; Show logs "ad: ..." and a rewarded video fires started,
+// rewarded (unless Engine.AdsReward is off), closed.
 using System;
 using UnityEngine;
 
@@ -26,7 +27,7 @@ namespace GoogleMobileAds.Api
 
         internal static void ResetAd() => instance = null;
 
-        public void LoadAd(AdRequest request, string adUnitId) => loaded = Engine.Online;
+        public void LoadAd(AdRequest request, string adUnitId) => loaded = Engine.Online && Engine.AdsFill;
 
         public bool IsLoaded() => loaded;
 
@@ -39,7 +40,10 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Engine.Write("ad: rewarded video shown");
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, EventArgs.Empty);
+            if (Engine.AdsReward)
+            {
+                OnAdRewarded?.Invoke(this, EventArgs.Empty);
+            }
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
@@ -56,7 +60,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             Engine.Write("ad: interstitial requested");
-            loaded = Engine.Online;
+            loaded = Engine.Online && Engine.AdsFill;
             epoch = Engine.adEpoch;
         }
 

@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine's Input and Camera (not Unity's code): the pointer in screen pixels and
-// keys pressed this frame, fed by Engine.Press/Move/Release/Key; an orthographic camera over a fixed
-// 1920x1080 screen.
+// Stand-in for the Unity engine's Input and Camera (not Unity's code): the pointer in screen pixels, keys
+// pressed and wheel notches scrolled this frame (0.1 a notch), fed by Engine.Press/Move/Release/Key/Scroll;
+// an orthographic camera over a fixed 1920x1080 screen.
 namespace UnityEngine
 {
     public enum KeyCode
@@ -20,6 +20,8 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => button == 0 && Engine.mouseUp;
 
         public static bool GetKeyDown(KeyCode key) => Engine.keysDown.Contains(key);
+
+        public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? Engine.scroll : 0f;
     }
 
     public class Camera : Behaviour

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's value types Vector2, Vector3, Color and Quaternion (not Unity's code):
-// the fields, operators and helpers the game uses; Vector2 and Vector3 convert into each other.
+// Stand-in for the Unity engine's value types Vector2, Vector3, Color, Quaternion and Mathf (not Unity's
+// code): the fields, operators and helpers the game uses; Vector2 and Vector3 convert into each other.
 using System;
 using System.Globalization;
 
@@ -133,5 +133,10 @@ namespace UnityEngine
     public struct Quaternion
     {
         public static Quaternion identity => new Quaternion();
+    }
+
+    public static class Mathf
+    {
+        public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
     }
 }

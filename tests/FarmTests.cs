@@ -296,6 +296,10 @@ namespace Tests
             {
                 Assert.NotNull(Item(names[i], to[i].x, to[i].y));
             }
+
+            Hold(to[2], V(9, -1));
+            Assert.NotNull(Item("Apple tree", 8, -1));
+            Assert.DoesNotContain(Engine.Log, line => line.StartsWith("error"));
         }
 
         [Fact]
@@ -439,9 +443,16 @@ namespace Tests
             Tap(0, 0);
             Tap(0, 0);
             Engine.Wait(4.5f);
+            SlowDrag(V(0, 0), 1);
+            Assert.Equal(-1f, Camera.main.transform.position.x, 3);
+            Assert.False(Find("ToolCrops").activeSelf);
+            SlowDrag(V(1, 1), 1);
+            Assert.Equal(-2f, Camera.main.transform.position.x, 3);
+            Assert.Null(Find("Field preview(Clone)"));
             Live<ManagerShop>().ButtonDelete();
             Drag(V(0, 0), V(1, 0));
-            Assert.Equal(-1f, Camera.main.transform.position.x, 3);
+            SlowDrag(V(0, 0), 1);
+            Assert.Equal(-4f, Camera.main.transform.position.x, 3);
             Assert.NotNull(Find("Field(Clone)"));
             Tap(0, 0);
             Assert.Null(Find("Field(Clone)"));
@@ -487,11 +498,18 @@ namespace Tests
             Tap(2, 2);
             Assert.False(tool.activeSelf);
 
-            Camera.main.orthographicSize = 7.68f;
+            Engine.Scroll(-5);
             Tap(0, 0);
             Assert.True(tool.activeSelf);
             Assert.Equal(new Vector3(2, 2, 2), tool.transform.localScale);
             Assert.Equal(1.6f, Find("Seed 1").transform.position.x - Find("Seed 0").transform.position.x, 3);
+
+            Live<ManagerShop>().ButtonOpenShop();
+            Engine.Scroll(1);
+            Assert.Equal(7.68f, Camera.main.orthographicSize, 3);
+            Live<ManagerShop>().ButtonCloseShop();
+            Engine.Scroll(1);
+            Assert.Equal(6.72f, Camera.main.orthographicSize, 3);
         }
 
         [Fact]
@@ -631,6 +649,19 @@ namespace Tests
             foreach (Vector2 point in path.Skip(1))
             {
                 Engine.Move(point);
+            }
+            Engine.Release();
+        }
+
+        // Presses and moves the pointer dx units right on screen in twenty frames, each step under
+        // the game's tap tests.
+        static void SlowDrag(Vector2 from, float dx)
+        {
+            Engine.Press(from);
+            Vector2 start = Camera.main.transform.position;
+            for (int i = 1; i <= 20; i++)
+            {
+                Engine.Move(from + V(dx * i / 20f, 0) + ((Vector2)Camera.main.transform.position - start));
             }
             Engine.Release();
         }

@@ -160,6 +160,17 @@ namespace Tests
             reward.ButtonConfirm();
             Assert.False(Find("Congretulate").activeSelf);
             Assert.Equal("400", Coins());
+
+            Engine.AdsReward = false;
+            reward.ButtonVideo();
+            reward.ButtonAgree();
+            Assert.Equal(2, Engine.Log.Count(line => line == "ad: rewarded video shown"));
+            Assert.True(Get("RewardVideoAd/Fail").activeSelf);
+            Assert.Equal("Fail!", Txt("Fail/Title"));
+            reward.ButtonFail();
+            Assert.False(Get("RewardVideoAd/Fail").activeSelf);
+            Assert.Equal("400", Coins());
+            Assert.Equal(8, MobileRewardVideoAd.ins.totalWatchDay);
         }
 
         [Fact]
@@ -339,6 +350,11 @@ namespace Tests
             reward.ButtonAgree();
             Assert.Equal("You neet turn on connected to the internet!", Notice());
             Engine.Online = true;
+            Engine.AdsFill = false;
+            Restart();
+            ToGame();
+            reward = Live<RewardVideoAd>();
+            reward.ButtonVideo();
             reward.ButtonAgree();
             Assert.Equal("Your internet connection is not stable!", Notice());
             Assert.True(Find("Question").activeSelf);
