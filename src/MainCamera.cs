@@ -38,12 +38,14 @@ public class MainCamera : MonoBehaviour
         {
             // The game's tap tests measure the pointer's travel over the ground, so the ground stays
             // still until the press is clearly a drag.
-            isPan = isPan || Vector3.Distance(origin, cam.ScreenToWorldPoint(Input.mousePosition)) > 0.2f;
-            if (isPan) transform.position += origin - cam.ScreenToWorldPoint(Input.mousePosition);
+            Vector3 pointer = cam.ScreenToWorldPoint(Input.mousePosition);
+            isPan = isPan || Vector3.Distance(origin, pointer) > 0.2f;
+            if (isPan) transform.position += origin - pointer;
         }
-        if (Input.GetAxis("Mouse ScrollWheel") != 0 && !isLock)
+        float scroll = Input.GetAxis("Mouse ScrollWheel");
+        if (scroll != 0 && !isLock)
         {
-            cam.orthographicSize = Mathf.Clamp(cam.orthographicSize - Input.GetAxis("Mouse ScrollWheel") * 9.6f, 3.84f, 7.68f);
+            cam.orthographicSize = Mathf.Clamp(cam.orthographicSize - scroll * 9.6f, 3.84f, 7.68f);
         }
     }
 }
