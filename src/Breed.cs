@@ -223,6 +223,7 @@ public class Breed : MonoBehaviour
                 overlap = false;
                 coutTrigger = 0;
                 transform.parent.position = oldPos;
+                SetOrder();
                 ColorS(1f, 1f, 1f, 1f);
             }
         }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A placed decoration: hold it to move it between map tiles, tap it in remove mode to take it
-/// away. Its spot is saved under keys ending in idDCR followed by idSeri.
+/// away. Its spot is saved under keys ending in idDCR, "-" and idSeri.
 /// </summary>
 public class Decorate : MonoBehaviour
 {
@@ -135,10 +135,10 @@ public class Decorate : MonoBehaviour
                         ManagerShop.ins.GuideBack();
                         break;
                     case 2:
-                        PlayerPrefs.DeleteKey("StatusDCR" + idDCR + "" + idSeri);
-                        PlayerPrefs.DeleteKey("PosDCRX" + idDCR + "" + idSeri);
-                        PlayerPrefs.DeleteKey("PosDCRY" + idDCR + "" + idSeri);
-                        PlayerPrefs.DeleteKey("PosDCRZ" + idDCR + "" + idSeri);
+                        PlayerPrefs.DeleteKey("StatusDCR" + idDCR + "-" + idSeri);
+                        PlayerPrefs.DeleteKey("PosDCRX" + idDCR + "-" + idSeri);
+                        PlayerPrefs.DeleteKey("PosDCRY" + idDCR + "-" + idSeri);
+                        PlayerPrefs.DeleteKey("PosDCRZ" + idDCR + "-" + idSeri);
                         ManagerDecorate.ins.RegisterDeleteDCR(idDCR, idSeri, gameObject);
                         break;
                 }
@@ -158,6 +158,7 @@ public class Decorate : MonoBehaviour
                 overlap = false;
                 coutTrigger = 0;
                 transform.position = oldPos;
+                SetOrder();
                 ColorS(1, 1, 1, 1);
             }
         }
@@ -188,18 +189,18 @@ public class Decorate : MonoBehaviour
     }
     void SavePosition()
     {
-        PlayerPrefs.SetFloat("PosDCRX" + idDCR + "" + idSeri, transform.position.x);
-        PlayerPrefs.SetFloat("PosDCRY" + idDCR + "" + idSeri, transform.position.y);
-        PlayerPrefs.SetFloat("PosDCRZ" + idDCR + "" + idSeri, transform.position.z);
+        PlayerPrefs.SetFloat("PosDCRX" + idDCR + "-" + idSeri, transform.position.x);
+        PlayerPrefs.SetFloat("PosDCRY" + idDCR + "-" + idSeri, transform.position.y);
+        PlayerPrefs.SetFloat("PosDCRZ" + idDCR + "-" + idSeri, transform.position.z);
     }
     /// <summary>
     /// A new decoration saves its status and spot, the keys ManagerDecorate.InitData reads.
     /// </summary>
     private void InitData()
     {
-        if (!PlayerPrefs.HasKey("StatusDCR" + idDCR + "" + idSeri))
+        if (!PlayerPrefs.HasKey("StatusDCR" + idDCR + "-" + idSeri))
         {
-            PlayerPrefs.SetInt("StatusDCR" + idDCR + "" + idSeri, 0);
+            PlayerPrefs.SetInt("StatusDCR" + idDCR + "-" + idSeri, 0);
             SavePosition();
         }
     }

@@ -255,6 +255,7 @@ public class Field : MonoBehaviour
                 overlap = false;
                 coutTrigger = 0;
                 this.transform.position = oldPos;
+                Order();
                 ColorS(1.0f, 1.0f, 1.0f, 1);
 
             }

@@ -56,9 +56,8 @@ public class ManagerDecorate : MonoBehaviour
         // written.
         dcrDeletes[idDCR].idTreeDelete[numberDCRDel[idDCR]] = idSeri;
 
-        // The key is the type followed directly by the slot, with no separator: type 3, slot 0
-        // gives "IdDCRDelete30".
-        PlayerPrefs.SetInt("IdDCRDelete" + idDCR + "" + numberDCRDel[idDCR], dcrDeletes[idDCR].idTreeDelete[numberDCRDel[idDCR]]);
+        // The key is the type, "-" and the slot: type 3, slot 0 gives "IdDCRDelete3-0".
+        PlayerPrefs.SetInt("IdDCRDelete" + idDCR + "-" + numberDCRDel[idDCR], dcrDeletes[idDCR].idTreeDelete[numberDCRDel[idDCR]]);
         
         numberDCRDel[idDCR]++;
         PlayerPrefs.SetInt("NumberDCRDel" + idDCR, numberDCRDel[idDCR]);
@@ -110,7 +109,7 @@ public class ManagerDecorate : MonoBehaviour
                 dcrDeletes[i].idTreeDelete = new int[numberDCRDel[i]];
                 for (int j = 0; j < numberDCRDel[i]; j++)
                 {
-                    PlayerPrefs.SetInt("IdDCRDelete" + i + "" + j, dcrDeletes[i].idTreeDelete[j]);
+                    PlayerPrefs.SetInt("IdDCRDelete" + i + "-" + j, dcrDeletes[i].idTreeDelete[j]);
                 }
             }
         }
@@ -124,7 +123,7 @@ public class ManagerDecorate : MonoBehaviour
 
                 for (int j = 0; j < numberDCRDel[i]; j++)
                 {
-                    dcrDeletes[i].idTreeDelete[j] = PlayerPrefs.GetInt("IdDCRDelete" + i + "" + j);
+                    dcrDeletes[i].idTreeDelete[j] = PlayerPrefs.GetInt("IdDCRDelete" + i + "-" + j);
                 }
             }
             for (int i = 0; i < numberDCR; i++)
@@ -134,11 +133,11 @@ public class ManagerDecorate : MonoBehaviour
                     GameObject prefabs = ManagerData.ins.decorates.Data[i].decoratePrefabs;
                     // Only serials that have a StatusDCR key are spawned, at their saved position.
                     // Other ids below the count are skipped.
-                    if (PlayerPrefs.HasKey("StatusDCR" + i + "" + j))
+                    if (PlayerPrefs.HasKey("StatusDCR" + i + "-" + j))
                     {
-                        float x = PlayerPrefs.GetFloat("PosDCRX" + i + "" + j);
-                        float y = PlayerPrefs.GetFloat("PosDCRY" + i + "" + j);
-                        float z = PlayerPrefs.GetFloat("PosDCRZ" + i + "" + j);
+                        float x = PlayerPrefs.GetFloat("PosDCRX" + i + "-" + j);
+                        float y = PlayerPrefs.GetFloat("PosDCRY" + i + "-" + j);
+                        float z = PlayerPrefs.GetFloat("PosDCRZ" + i + "-" + j);
                         Vector3 posDCR = new Vector3(x, y, z);
                         GameObject dcr = Instantiate(prefabs, posDCR, Quaternion.identity, parentDRC[i].transform);
                         Decorate decorate = dcr.GetComponent<Decorate>();

@@ -55,18 +55,19 @@ public class MobileRewardVideoAd : MonoBehaviour
     }
 
     /// <summary>
-    /// The stored value is a day of the month (1-31), not a full date. A different day number
-    /// resets the allowance to 10.
+    /// The stored value is the date as a count of days, so any other day resets the allowance
+    /// to 10.
     /// </summary>
     void Start()
     {
-        if (rewardDayNow != DateTime.Now.Day)
+        int today = (DateTime.Today - DateTime.MinValue).Days;
+        if (rewardDayNow != today)
         {
             totalWatchDay = 10;
-            rewardDayNow = DateTime.Now.Day;
+            rewardDayNow = today;
             RequestRewardedVideo();
         }
-        else if (rewardDayNow == DateTime.Now.Day && totalWatchDay > 0) RequestRewardedVideo();
+        else if (rewardDayNow == today && totalWatchDay > 0) RequestRewardedVideo();
     }
 
     /// <summary>

@@ -250,6 +250,7 @@ public class Tree : MonoBehaviour
                 // events may not have cleared it.
                 coutTrigger = 0;
                 transform.position = oldPos;
+                SetOrder();
                 ColorS(1, 1, 1, 1);
             }
         }

@@ -286,8 +286,10 @@ namespace Tests
             for (int i = 0; i < names.Length; i++)
             {
                 Vector2 other = to[(i + 1) % names.Length];
+                int depth = Depth(Item(names[i], to[i].x, to[i].y));
                 Hold(to[i], V(other.x + 0.47f, other.y));
                 Assert.NotNull(Item(names[i], to[i].x, to[i].y));
+                Assert.Equal(depth, Depth(Item(names[i], to[i].x, to[i].y)));
             }
 
             Restart();
@@ -540,6 +542,22 @@ namespace Tests
             Assert.Equal(new[] { 1, 0, 2 }, new[] { 0, 1, 2 }.Select(x => Item("Field", x, 0).GetComponent<Field>().idSeri));
             Assert.Equal(0, Item("Apple tree", -1, -1).GetComponent<Tree>().idSeri);
             Assert.Equal("20", Coins());
+
+            // As if twelve fences and two swings had been built: the next fence (kind 1, serial 12)
+            // and swing (kind 11, serial 2) keep their own spots.
+            PlayerPrefs.SetInt("NumberDCRNow1", 12);
+            PlayerPrefs.SetInt("NumberDCRNow11", 2);
+            PlayerPrefs.SetInt("StatusProDCR11", 1);
+            PlayerPrefs.SetInt("Coin", 53);
+            Restart();
+            ToGame();
+            Place(4, 1, 2, -2);
+            Place(4, 11, -2, -2);
+            Engine.Wait(4.5f);
+            Restart();
+            ToGame();
+            Assert.NotNull(Item("Wooden fence", 2, -2));
+            Assert.NotNull(Item("Swing", -2, -2));
         }
 
         [Fact]
@@ -679,6 +697,14 @@ namespace Tests
         {
             return Engine.Objects.FirstOrDefault(go => go.name == name + "(Clone)"
                 && Vector2.Distance(go.transform.position, V(x, y)) < 0.01f);
+        }
+
+        /// <summary>
+        /// The sorting order of an item's sprite, or of a pen's house on its child 0.
+        /// </summary>
+        static int Depth(GameObject item)
+        {
+            return (item.GetComponent<SpriteRenderer>() ?? item.transform.GetChild(0).GetComponent<SpriteRenderer>()).sortingOrder;
         }
 
         static List<GameObject> Clouds()
