@@ -65,12 +65,12 @@ public class Animal : MonoBehaviour
                 ManagerAudio.ins.PlayAudio(Audio.Click);
                 transform.localScale = oldScale;
                 string nameItemBreed = Application.systemLanguage == SystemLanguage.Vietnamese ? ManagerData.ins.cages.Data[idBreed].inforAnimal.name : ManagerData.ins.cages.Data[idBreed].inforAnimal.engName;
-                Vector3 posSndwellV3Abs = new Vector3(transform.position.x, transform.position.y, 0f);
-                Vector3 posSndwellV3RelForClock = new Vector3(transform.parent.position.x - 1.5f, transform.parent.position.y + 1f, 0f);
+                Vector3 posClock = new Vector3(transform.position.x, transform.position.y, 0f);
+                Vector3 posToolCage = new Vector3(transform.parent.position.x - 1.5f, transform.parent.position.y + 1f, 0f);
                 ManagerTool.ins.DisableTool();
                 ManagerShop.ins.CanelReview();
-                ManagerTool.ins.ShowToolCage(idBreed, posSndwellV3RelForClock);
-                ManagerTool.ins.RegisterShowClock(1, idBreed, idSeriBreads, idSeri, nameItemBreed, posSndwellV3Abs);
+                ManagerTool.ins.ShowToolCage(idBreed, posToolCage);
+                ManagerTool.ins.RegisterShowClock(1, idBreed, idSeriBreads, idSeri, nameItemBreed, posClock);
                 ManagerTool.ins.ShowClockBread(status, timeLive, totalTime);
             }
         }
@@ -113,9 +113,9 @@ public class Animal : MonoBehaviour
         var experienceItem = ManagerData.ins.cages.Data[idBreed].inforItem.experience;
         // Captures the world position of the harvest so coins and experience appear where the
         // animal stands.
-        Vector3 posHarvestArvestV3Abs = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        Vector3 posHarvest = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         int numberItem = ManagerData.ins.cages.Data[idBreed].inforAnimal.quantity;
-        ManagerTool.ins.RegisterExperienceCoin(priceItem, experienceItem, posHarvestArvestV3Abs);
+        ManagerTool.ins.RegisterExperienceCoin(priceItem, experienceItem, posHarvest);
     }
     /// <summary>
     /// Feeding works only when idle and only with the food type currently being dragged; harvesting

@@ -173,15 +173,15 @@ public class Breed : MonoBehaviour
                         {
                             ManagerTool.ins.idBreed = idBreed;
                             ManagerTool.ins.idSeriBreed = idSeri;
-                            Vector3 posSndwellCageV3Rel = new Vector3(transform.position.x - 1.5f, transform.position.y + 1f, 0);
-                            ManagerTool.ins.ShowToolCage(idBreed, posSndwellCageV3Rel);
-                            Vector3 posSndwellAnimalV3Rel = new Vector3(transform.position.x + 1f, transform.position.y + 1f, 0);
-                            ManagerTool.ins.ShowToolAnimal(idBreed, posSndwellAnimalV3Rel);
+                            Vector3 posToolCage = new Vector3(transform.position.x - 1.5f, transform.position.y + 1f, 0);
+                            ManagerTool.ins.ShowToolCage(idBreed, posToolCage);
+                            Vector3 posToolAnimal = new Vector3(transform.position.x + 1f, transform.position.y + 1f, 0);
+                            ManagerTool.ins.ShowToolAnimal(idBreed, posToolAnimal);
                         }
                         else if (status == 1)
                         {
-                            Vector3 posSndwellV3Rel = new Vector3(transform.position.x - 1.5f, transform.position.y + 1f, 0);
-                            ManagerTool.ins.ShowToolCage(idBreed, posSndwellV3Rel);
+                            Vector3 posToolCage = new Vector3(transform.position.x - 1.5f, transform.position.y + 1f, 0);
+                            ManagerTool.ins.ShowToolCage(idBreed, posToolCage);
                         }
                         break;
                     case 1:

@@ -400,10 +400,10 @@ public class Field : MonoBehaviour
             {
                 idSeed = PlayerPrefs.GetInt("IdSeedField" + idField + "" + idSeri);
                 timeLive = PlayerPrefs.GetInt("TimeLiveField" + idField + "" + idSeri);
-                int c = ManagerGame.ins.RealTime();
-                int l = PlayerPrefs.GetInt("TimeLastField" + idField + "" + idSeri);
+                int currentTime = ManagerGame.ins.RealTime();
+                int lastTime = PlayerPrefs.GetInt("TimeLastField" + idField + "" + idSeri);
                 // Elapsed seconds offline: saved 100 remaining with last tick 50 s ago leaves 50.
-                int sub = c - l;
+                int sub = currentTime - lastTime;
                 timeLive = timeLive - sub;
                 totalTime = ManagerData.ins.seeds.Data[idSeed].inforSeeds.time;
                 if (timeLive > 0)

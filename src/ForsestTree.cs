@@ -78,8 +78,8 @@ public class ForsestTree : MonoBehaviour
                     case 0:
                         ManagerTool.ins.DisableTool();
                         ManagerShop.ins.CanelReview();
-                        string NotifyUnusedMode = Application.systemLanguage == SystemLanguage.Vietnamese ? "Chuyển sang chế độ xe dọn để loại bỏ cây rừng!" : "Switch to car mode to remove the trees!";
-                        Notification.ins.Below(NotifyUnusedMode);
+                        string NotifySwitchMode = Application.systemLanguage == SystemLanguage.Vietnamese ? "Chuyển sang chế độ xe dọn để loại bỏ cây rừng!" : "Switch to car mode to remove the trees!";
+                        Notification.ins.Below(NotifySwitchMode);
                         break;
                     case 1:
                         ManagerShop.ins.GuideBack();

@@ -131,12 +131,12 @@ public class ManagerGame : MonoBehaviour
     /// </summary>
     public int[] MinusElement(int[] array) 
     {
-        int[] babe = new int[array.Length - 1];
-        for (int i = 0; i < babe.Length; i++)
+        int[] re = new int[array.Length - 1];
+        for (int i = 0; i < re.Length; i++)
         {
-            babe[i] = array[i];
+            re[i] = array[i];
         }
-        return babe;
+        return re;
     }
 
 }

@@ -55,12 +55,12 @@ public class ManagerHouse : MonoBehaviour
     /// </summary>
     void Order() 
     {
-        int cor = (int)(transform.position.y * -100);
+        int order = (int)(transform.position.y * -100);
         for (int i = 0; i < orderPro.Length; i++)
         {
             for (int j = 0; j < orderPro[i].SprRenderer.Length; j++)
             {
-                orderPro[i].SprRenderer[j].sortingOrder = cor + orderPro[i].order;
+                orderPro[i].SprRenderer[j].sortingOrder = order + orderPro[i].order;
             }
         }
     }

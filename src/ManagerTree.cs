@@ -78,8 +78,8 @@ public class ManagerTree : MonoBehaviour
             // freed serial read below.
             numberTreeDel[idTree]--;
             PlayerPrefs.SetInt("NumberTreeDel" + idTree, numberTreeDel[idTree]);
-            GameObject InforTree = ManagerData.ins.trees.Data[idTree].inforTrees.treePrefabs;
-            GameObject newTree = Instantiate(InforTree, target, Quaternion.identity, parentTree[idTree].transform);
+            GameObject treePrefab = ManagerData.ins.trees.Data[idTree].inforTrees.treePrefabs;
+            GameObject newTree = Instantiate(treePrefab, target, Quaternion.identity, parentTree[idTree].transform);
             Tree tree = newTree.GetComponent<Tree>();
             // Reads the popped serial before MinusElement shrinks the array, because the shrink
             // drops that last slot.
@@ -88,8 +88,8 @@ public class ManagerTree : MonoBehaviour
         }
         else if (numberTreeDel[idTree] == 0)
         {
-            GameObject InforTree = ManagerData.ins.trees.Data[idTree].inforTrees.treePrefabs;
-            GameObject newTree = Instantiate(InforTree, target, Quaternion.identity, parentTree[idTree].transform);
+            GameObject treePrefab = ManagerData.ins.trees.Data[idTree].inforTrees.treePrefabs;
+            GameObject newTree = Instantiate(treePrefab, target, Quaternion.identity, parentTree[idTree].transform);
             Tree tree = newTree.GetComponent<Tree>();
             // No freed serial exists, so the tree takes the next new serial and the counter moves
             // past it.
@@ -133,7 +133,7 @@ public class ManagerTree : MonoBehaviour
             }
             for (int i = 0; i < numberTree; i++)
             {
-                GameObject InforTree = ManagerData.ins.trees.Data[i].inforTrees.treePrefabs;
+                GameObject treePrefab = ManagerData.ins.trees.Data[i].inforTrees.treePrefabs;
                 // Serials that were freed have had their StatusTree key deleted, so the HasKey
                 // test skips them.
                 for (int j = 0; j < numberTreeNow[i]; j++)
@@ -148,7 +148,7 @@ public class ManagerTree : MonoBehaviour
                         y = PlayerPrefs.GetFloat("PosTreeY" + i + "" + j);
                         z = PlayerPrefs.GetFloat("PosTreeZ" + i + "" + j);
                         Vector3 target = new Vector3(x, y, z);
-                        GameObject newTree = Instantiate(InforTree, target, Quaternion.identity, parentTree[i].transform);
+                        GameObject newTree = Instantiate(treePrefab, target, Quaternion.identity, parentTree[i].transform);
                         Tree tree = newTree.GetComponent<Tree>();
                         // Tree.Start then loads its own state from the keys tied to this serial.
                         tree.idSeri = j;

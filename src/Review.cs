@@ -29,12 +29,12 @@ public class Review : MonoBehaviour
     {
         // A lower y draws in front. For example, y = 2.35 gives a base of -235, and each part's
         // order offset is added on top.
-        int tempVar = (int)(transform.position.y * -100f);
+        int order = (int)(transform.position.y * -100f);
         for (int i = 0; i < orderPro.Length; i++)
         {
             for (int j = 0; j < orderPro[i].SprRenderer.Length; j++)
             {
-                orderPro[i].SprRenderer[j].sortingOrder = tempVar + orderPro[i].order;
+                orderPro[i].SprRenderer[j].sortingOrder = order + orderPro[i].order;
             }
         }
     }

@@ -89,8 +89,8 @@ public class RewardVideoAd : MonoBehaviour
                 else
                 if (Application.internetReachability != NetworkReachability.NotReachable)
                 {
-                    string UnignitiveInternet = Application.systemLanguage == SystemLanguage.Vietnamese ? "Kết nối internet của bạn không ổn định!" : "Your internet connection is not stable!";
-                    Notification.ins.Below(UnignitiveInternet);
+                    string UnstableInternet = Application.systemLanguage == SystemLanguage.Vietnamese ? "Kết nối internet của bạn không ổn định!" : "Your internet connection is not stable!";
+                    Notification.ins.Below(UnstableInternet);
                 }
             }
         }
