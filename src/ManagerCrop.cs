@@ -9,7 +9,7 @@ public class ManagerCrop : MonoBehaviour
     public static ManagerCrop ins = null;
     struct FieldDelete
     {
-        public int[] idTreeDelete;
+        public int[] idFieldDelete;
     }
     /// <summary>
     /// Next unused serial per field type; serials below it have been issued before.
@@ -46,9 +46,9 @@ public class ManagerCrop : MonoBehaviour
     {
         // The freed serial list grows by one and numberFieldDel is its count, so the serial goes
         // in the last slot and its saved index matches.
-        fieldDelete[idField].idTreeDelete = ManagerGame.ins.AddElement(fieldDelete[idField].idTreeDelete);
-        fieldDelete[idField].idTreeDelete[numberFieldDel[idField]] = idSeri;
-        PlayerPrefs.SetInt("IdFieldDelete" + idField + "" + numberFieldDel[idField], fieldDelete[idField].idTreeDelete[numberFieldDel[idField]]);
+        fieldDelete[idField].idFieldDelete = ManagerGame.ins.AddElement(fieldDelete[idField].idFieldDelete);
+        fieldDelete[idField].idFieldDelete[numberFieldDel[idField]] = idSeri;
+        PlayerPrefs.SetInt("IdFieldDelete" + idField + "" + numberFieldDel[idField], fieldDelete[idField].idFieldDelete[numberFieldDel[idField]]);
         numberFieldDel[idField]++;
         PlayerPrefs.SetInt("NumberFieldDel" + idField, numberFieldDel[idField]);
         Destroy(field);
@@ -65,8 +65,8 @@ public class ManagerCrop : MonoBehaviour
             GameObject fieldNew = ManagerData.ins.fields.Data[0].fieldPrefab;
             GameObject newField = Instantiate(fieldNew, target, Quaternion.identity, this.transform);
             Field field = newField.GetComponent<Field>();
-            field.idSeri = fieldDelete[idField].idTreeDelete[numberFieldDel[idField]];
-            fieldDelete[idField].idTreeDelete = ManagerGame.ins.MinusElement(fieldDelete[idField].idTreeDelete);
+            field.idSeri = fieldDelete[idField].idFieldDelete[numberFieldDel[idField]];
+            fieldDelete[idField].idFieldDelete = ManagerGame.ins.MinusElement(fieldDelete[idField].idFieldDelete);
         }
         else if (numberFieldDel[idField] == 0)
         {
@@ -88,10 +88,10 @@ public class ManagerCrop : MonoBehaviour
             {
                 PlayerPrefs.SetInt("NumberFieldNow" + i, numberFieldNow[i]);
                 PlayerPrefs.SetInt("NumberFieldDel" + i, numberFieldDel[i]);
-                fieldDelete[i].idTreeDelete = new int[numberFieldDel[i]];
+                fieldDelete[i].idFieldDelete = new int[numberFieldDel[i]];
                 for (int j = 0; j < numberFieldDel[i]; j++)
                 {
-                    PlayerPrefs.SetInt("IdFieldDelete" + i + "" + j, fieldDelete[i].idTreeDelete[j]);
+                    PlayerPrefs.SetInt("IdFieldDelete" + i + "" + j, fieldDelete[i].idFieldDelete[j]);
                 }
             }
         }
@@ -101,10 +101,10 @@ public class ManagerCrop : MonoBehaviour
             {
                 numberFieldNow[i] = PlayerPrefs.GetInt("NumberFieldNow" + i);
                 numberFieldDel[i] = PlayerPrefs.GetInt("NumberFieldDel" + i);
-                fieldDelete[i].idTreeDelete = new int[numberFieldDel[i]];
+                fieldDelete[i].idFieldDelete = new int[numberFieldDel[i]];
                 for (int j = 0; j < numberFieldDel[i]; j++)
                 {
-                    fieldDelete[i].idTreeDelete[j] = PlayerPrefs.GetInt("IdFieldDelete" + i + "" + j);
+                    fieldDelete[i].idFieldDelete[j] = PlayerPrefs.GetInt("IdFieldDelete" + i + "" + j);
                 }
             }
             for (int j = 0; j < numberField; j++)

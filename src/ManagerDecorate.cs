@@ -23,7 +23,7 @@ public class ManagerDecorate : MonoBehaviour
     #endregion
     struct DCRDelete
     {
-        public int[] idTreeDelete;
+        public int[] idDCRDelete;
     }
     /// <summary>
     /// Singleton: the first instance becomes ins and any later copy destroys itself.
@@ -51,13 +51,13 @@ public class ManagerDecorate : MonoBehaviour
     }
     public void RegisterDeleteDCR(int idDCR, int idSeri, GameObject dcr)
     {
-        dcrDeletes[idDCR].idTreeDelete = ManagerGame.ins.AddElement(dcrDeletes[idDCR].idTreeDelete);
+        dcrDeletes[idDCR].idDCRDelete = ManagerGame.ins.AddElement(dcrDeletes[idDCR].idDCRDelete);
         // AddElement's result must have room at index numberDCRDel[idDCR], where the freed id is
         // written.
-        dcrDeletes[idDCR].idTreeDelete[numberDCRDel[idDCR]] = idSeri;
+        dcrDeletes[idDCR].idDCRDelete[numberDCRDel[idDCR]] = idSeri;
 
         // The key is the type, "-" and the slot: type 3, slot 0 gives "IdDCRDelete3-0".
-        PlayerPrefs.SetInt("IdDCRDelete" + idDCR + "-" + numberDCRDel[idDCR], dcrDeletes[idDCR].idTreeDelete[numberDCRDel[idDCR]]);
+        PlayerPrefs.SetInt("IdDCRDelete" + idDCR + "-" + numberDCRDel[idDCR], dcrDeletes[idDCR].idDCRDelete[numberDCRDel[idDCR]]);
         
         numberDCRDel[idDCR]++;
         PlayerPrefs.SetInt("NumberDCRDel" + idDCR, numberDCRDel[idDCR]);
@@ -76,9 +76,9 @@ public class ManagerDecorate : MonoBehaviour
             GameObject dcr = Instantiate(prefabs, target, Quaternion.identity, parentDRC[idDCR].transform);
             Decorate decorate = dcr.GetComponent<Decorate>();
             // Read the top id before MinusElement shrinks the array.
-            decorate.idSeri = dcrDeletes[idDCR].idTreeDelete[numberDCRDel[idDCR]];
+            decorate.idSeri = dcrDeletes[idDCR].idDCRDelete[numberDCRDel[idDCR]];
 
-            dcrDeletes[idDCR].idTreeDelete = ManagerGame.ins.MinusElement(dcrDeletes[idDCR].idTreeDelete);
+            dcrDeletes[idDCR].idDCRDelete = ManagerGame.ins.MinusElement(dcrDeletes[idDCR].idDCRDelete);
         }
         else if (numberDCRDel[idDCR] == 0)
         {
@@ -96,7 +96,7 @@ public class ManagerDecorate : MonoBehaviour
     {
         for (var i = 0; i < dcrDeletes.Length; i++)
         {
-            dcrDeletes[i].idTreeDelete = new int[numberDCRDel[i]];
+            dcrDeletes[i].idDCRDelete = new int[numberDCRDel[i]];
         }
         // The type-0 key marks that save data exists. On first run the zero counts are written
         // out.
@@ -106,10 +106,10 @@ public class ManagerDecorate : MonoBehaviour
             {
                 PlayerPrefs.SetInt("NumberDCRNow" + i, numberDCRNow[i]);
                 PlayerPrefs.SetInt("NumberDCRDel" + i, numberDCRDel[i]);
-                dcrDeletes[i].idTreeDelete = new int[numberDCRDel[i]];
+                dcrDeletes[i].idDCRDelete = new int[numberDCRDel[i]];
                 for (int j = 0; j < numberDCRDel[i]; j++)
                 {
-                    PlayerPrefs.SetInt("IdDCRDelete" + i + "-" + j, dcrDeletes[i].idTreeDelete[j]);
+                    PlayerPrefs.SetInt("IdDCRDelete" + i + "-" + j, dcrDeletes[i].idDCRDelete[j]);
                 }
             }
         }
@@ -119,11 +119,11 @@ public class ManagerDecorate : MonoBehaviour
             {
                 numberDCRNow[i] = PlayerPrefs.GetInt("NumberDCRNow" + i);
                 numberDCRDel[i] = PlayerPrefs.GetInt("NumberDCRDel" + i);
-                dcrDeletes[i].idTreeDelete = new int[numberDCRDel[i]];
+                dcrDeletes[i].idDCRDelete = new int[numberDCRDel[i]];
 
                 for (int j = 0; j < numberDCRDel[i]; j++)
                 {
-                    dcrDeletes[i].idTreeDelete[j] = PlayerPrefs.GetInt("IdDCRDelete" + i + "-" + j);
+                    dcrDeletes[i].idDCRDelete[j] = PlayerPrefs.GetInt("IdDCRDelete" + i + "-" + j);
                 }
             }
             for (int i = 0; i < numberDCR; i++)
