@@ -347,15 +347,13 @@ public class Field : MonoBehaviour
             if (timeLive == totalTime * 3 / 4)
             {
                 ManagerAudio.ins.PlayAudio(Audio.Magic);
-                Vector3 a = transform.position;
-                ManagerTool.ins.RegisterTreeGrow(a);
+                ManagerTool.ins.RegisterTreeGrow(transform.position);
                 sprCrop.sprite = ManagerData.ins.seeds.Data[idSeed].inforSeeds.crop2;
             }
             else if (timeLive == totalTime / 4)
             {
                 ManagerAudio.ins.PlayAudio(Audio.Magic);
-                Vector3 a = transform.position;
-                ManagerTool.ins.RegisterTreeGrow(a);
+                ManagerTool.ins.RegisterTreeGrow(transform.position);
                 sprCrop.sprite = ManagerData.ins.seeds.Data[idSeed].inforSeeds.crop3;
             }
             IETimeLive = countTime();
@@ -366,8 +364,7 @@ public class Field : MonoBehaviour
             status = 2;
             PlayerPrefs.SetInt("StatusField" + idField + "" + idSeri, status);
             ManagerAudio.ins.PlayAudio(Audio.Magic);
-            Vector3 a = transform.position;
-            ManagerTool.ins.RegisterTreeGrow(a);
+            ManagerTool.ins.RegisterTreeGrow(transform.position);
             sprCrop.sprite = ManagerData.ins.seeds.Data[idSeed].inforSeeds.crop4;
         }
         // Refreshes the clock panel only while it is open for this plot's serial.

@@ -51,7 +51,7 @@ public class ManagerEXP : MonoBehaviour
         {
             if (!PlayerPrefs.HasKey("MaxExpereinceLevel"))
             {
-                PlayerPrefs.SetInt("MaxExpereinceLevel", (int)30);
+                PlayerPrefs.SetInt("MaxExpereinceLevel", 30);
             }
             return PlayerPrefs.GetInt("MaxExpereinceLevel");
         }
@@ -197,8 +197,7 @@ public class ManagerEXP : MonoBehaviour
     /// </summary>
     private void AddItemUnlock()
     {
-        GameObject[] oldItem = new GameObject[numberItemUnlock];
-        oldItem = ItemUnlock;
+        GameObject[] oldItem = ItemUnlock;
         ItemUnlock = new GameObject[numberItemUnlock + 1];
         for (int i = 0; i < numberItemUnlock; i++)
         {

@@ -133,13 +133,13 @@ public class Tree : MonoBehaviour
     {
         if (dragging == true)
         {
-            Vector2 newPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 newPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // The tree snaps to the position of the object under the pointer, but only when that
             // object is tagged "Maps".
             RaycastHit2D hits = Physics2D.Raycast(newPos, Vector2.zero);
             if (hits.transform != null && hits.transform.tag == "Maps")
             {
-                Vector2 newPoss = (Vector2)hits.transform.position;
+                Vector2 newPoss = hits.transform.position;
                 transform.position = newPoss;
             }
         }

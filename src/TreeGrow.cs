@@ -13,8 +13,7 @@ public class TreeGrow : MonoBehaviour
 
     void Start()
     {
-        int tempVar = (int)(transform.position.y * -100f);
-        PTCRenderer.sortingOrder = tempVar;
+        PTCRenderer.sortingOrder = (int)(transform.position.y * -100f);
         StartCoroutine(DestroyMySeft());
     }
     IEnumerator DestroyMySeft()
